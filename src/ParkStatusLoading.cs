@@ -1,0 +1,28 @@
+using UnityEngine;
+
+public class ParkStatusLoading : MonoBehaviour
+{
+    UISlider parkingSlider;
+    // Use this for initialization
+    void Start()
+    {
+        // The slider is fetched only on the object with this name; elsewhere it stays null.
+        if (gameObject.name == "ParkingStatusLoading")
+        {
+            parkingSlider = gameObject.GetComponent<UISlider>();
+        }
+
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        // Zero or negative progress leaves the slider unchanged.
+        if (UserPrefs.parkingLotLoadingValue > 0)
+        {
+            parkingSlider.sliderValue = UserPrefs.parkingLotLoadingValue;
+        }
+    }
+
+
+}
