@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class SubMenusOld : SingeltonBase<SubMenusOld>
+{
+    public GameObject background;
+
+    public void EnableBackground()
+    {
+        background.SetActive(true);
+    }
+}
