@@ -111,7 +111,7 @@ public class HudMenuLocalize : MonoBehaviour
 
     public void showOrHideReviveMenu(bool state)
     {
-        reviveShow = true;
+        reviveShow = state;
         reviveMenu.SetActive(state);
         hudmenu.SetActive(!state);
     }
@@ -250,7 +250,7 @@ public class HudMenuLocalize : MonoBehaviour
 
         //update distance 
         float distanceRemaining = Player.transform.position.z - GameConstants.GameVariable.STARTING_POSITION_Z;
-        float distanceDelta = distanceRemaining - GameConstants.GameVariable.DISTANCE;
+        float distanceDelta = distanceRemaining * 3 - GameConstants.GameVariable.DISTANCE;
         GameConstants.GameVariable.SCORE += distanceDelta;
 
         // Shown once per run, and never when the stored high score is 20 or less.
