@@ -108,7 +108,7 @@ public static class Commands
     static string Show(GameObject g)
     {
         var text = new StringBuilder();
-        text.Append(g.name + " active=" + g.activeInHierarchy + " position=" + g.transform.position);
+        text.Append(g.name + " active=" + g.activeInHierarchy + " position=" + g.transform.position + " rotation=" + g.transform.rotation + " scale=" + g.transform.localScale);
         foreach (Component c in g.GetComponents<Component>().Where(c => !(c is Transform)))
         {
             Type t = c.GetType();

@@ -127,7 +127,7 @@ public static class Scene
     {
         var g = new GameObject(name);
         g.tag = tag ?? g.tag;
-        g.transform.SetParent(parent?.transform);
+        g.transform.SetParent(parent?.transform, false);
         g.SetActive(active);
         return g;
     }
