@@ -181,10 +181,15 @@ namespace UnityEngine
         {
             foreach (MonoBehaviour m in root.Hierarchy().SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(m => m.live).ToList())
             {
-                m.live = false;
-                routines.RemoveAll(r => r.owner == m);
-                Call(m, "OnDisable");
+                Disable(m);
             }
+        }
+
+        static void Disable(MonoBehaviour m)
+        {
+            m.live = false;
+            routines.RemoveAll(r => r.owner == m);
+            Call(m, "OnDisable");
         }
 
         internal static void Destroy(Object obj)
@@ -219,9 +224,7 @@ namespace UnityEngine
             {
                 if (c is MonoBehaviour m && m.live)
                 {
-                    m.live = false;
-                    routines.RemoveAll(r => r.owner == m);
-                    Call(m, "OnDisable");
+                    Disable(m);
                 }
                 c.gameObject.components.Remove(c);
                 c.destroyed = true;
