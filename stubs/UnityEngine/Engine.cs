@@ -216,8 +216,8 @@ namespace UnityEngine
                 g.transform.SetParent(null);
                 foreach (GameObject each in g.Hierarchy().ToList())
                 {
-                    each.destroyed = true;
                     objects.Remove(each);
+                    each.destroyed = true;
                 }
             }
             else if (obj is Component c)
