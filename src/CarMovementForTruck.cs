@@ -230,11 +230,11 @@ public class CarMovementForTruck : MonoBehaviour {
                 if (isLeftSteer)
                 {
 
-                    // Button steering builds x up to ±0.3. Left divides by 50 and right by 30, so
-                    // at speed 60 left adds 0.0096 per step and right adds 0.016.
+                    // Button steering builds x up to ±0.3 by speed / 30, so at speed 60 each side
+                    // adds 0.016 per step.
                     if (x > -0.3f)
                     {
-                        x -= LEFT_RIGHT_STEER_VALUE * speed/50;
+                        x -= LEFT_RIGHT_STEER_VALUE * speed/30;
                         shouldSmoothlyLeftSteer = true;
                     }
                     // Near the edge the push is dropped so x1 stays within the limit check.

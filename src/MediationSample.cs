@@ -20,6 +20,7 @@ public class MediationSample : SingeltonBase<MediationSample> {
 	public string url;
 	public Texture mainMenuTexture;
 	GameObject obj1;
+	bool isRewardedVideoRequested;
 
 	private string simpleVideoTag = "video";
 	private string rewardeVideoTag = "rewardedvideo";
@@ -136,12 +137,15 @@ public class MediationSample : SingeltonBase<MediationSample> {
 	}
 	
 	/// <summary>
-	/// The failure dialog appears only for rewarded videos. Plain video failures are just logged.
+	/// The failure dialog appears only for a rewarded video that the user asked for while none was
+	/// loaded. Background loads and plain video failures are just logged.
 	/// </summary>
 	void OnAdNotAvailable(Tapdaq.TDAdEvent e) {
 		if(e.adType == "REWARD_AD" && e.tag == "rewardedvideo") {
 			SingeltonBase<GAManager>.Instance.LogDesignEvent ("Tapdaq:RewardedAd:NoInventory");
-			Instantiate(FailureDialog, FailureDialog.transform.position, Quaternion.identity);
+			if(isRewardedVideoRequested) {
+				Instantiate(FailureDialog, FailureDialog.transform.position, Quaternion.identity);
+			}
 		} else if(e.adType == "VIDEO" && e.tag == "video") {
 			SingeltonBase<GAManager>.Instance.LogDesignEvent ("Tapdaq:Ad:NoInventory");
 		}
@@ -219,7 +223,7 @@ public class MediationSample : SingeltonBase<MediationSample> {
 	
 	public void ShowRewardedVideoInterstitial()
 	{
-
+		isRewardedVideoRequested = !CentralVariables.isRewardedVideoLoaded;
 		if (CentralVariables.isRewardedVideoLoaded == true) {
 			Debug.Log ("Tapdaq:Show Rewarded Video Ad");
 			SingeltonBase<GAManager>.Instance.LogDesignEvent ("Tapdaq:RewardedAd:Displayed");

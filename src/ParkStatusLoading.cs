@@ -6,7 +6,8 @@ public class ParkStatusLoading : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        // The slider is fetched only on the object with this name; elsewhere it stays null.
+        // The slider is fetched only on the object with this name; elsewhere it stays null and
+        // Update leaves it alone.
         if (gameObject.name == "ParkingStatusLoading")
         {
             parkingSlider = gameObject.GetComponent<UISlider>();
@@ -18,7 +19,7 @@ public class ParkStatusLoading : MonoBehaviour
     void Update()
     {
         // Zero or negative progress leaves the slider unchanged.
-        if (UserPrefs.parkingLotLoadingValue > 0)
+        if (parkingSlider && UserPrefs.parkingLotLoadingValue > 0)
         {
             parkingSlider.sliderValue = UserPrefs.parkingLotLoadingValue;
         }

@@ -786,7 +786,7 @@ public class TrafficSpeed : MonoBehaviour
                 {
                     manageCollision();
                 }
-                else if (Z <= tempZ)
+                else if (Z >= tempZ)
                 {
                     TrafficSpeed lastTraffic = collision.collider.gameObject.GetComponent<TrafficSpeed>();
                     if (lastTraffic)

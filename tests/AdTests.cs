@@ -71,15 +71,22 @@ public class AdTests
     }
 
     [Fact]
-    public void WithNoInventoryTheRewardedVideoFailsWithADialog()
+    public void WithNoInventoryTheRewardedVideoFailsWithADialogOnlyWhenAskedFor()
     {
         Game.Start();
         Engine.Run(14);
         Tapdaq.AdManager.noInventory = true;
         Engine.Run(1.1f);
         Assert.Contains("Tapdaq:RewardedAd:NoInventory", Game.Output.ToString());
-        Assert.NotNull(Game.Object("FailureDialog(Clone)"));
+        Assert.Null(Game.Object("FailureDialog(Clone)"));
         Assert.False(CentralVariables.isRewardedVideoLoaded);
+
+        Game.Start();
+        Engine.Run(10);
+        Ads.SendMessage("ShowRewardedVideoInterstitial");
+        Tapdaq.AdManager.noInventory = true;
+        Engine.Run(5.1f);
+        Assert.NotNull(Game.Object("FailureDialog(Clone)"));
     }
 
     [Fact]

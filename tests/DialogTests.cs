@@ -50,9 +50,13 @@ public class DialogTests
     {
         Game.Start();
         UISlider slider = Game.Find<UISlider>("ParkingStatusLoading");
+        GameObject other = new GameObject("OtherBar");
+        other.AddComponent<UISlider>();
+        other.AddComponent<ParkStatusLoading>();
         UserPrefs.parkingLotLoadingValue = 0.4f;
         Engine.Step();
         Assert.Equal(0.4f, slider.sliderValue);
+        Assert.DoesNotContain("NullReferenceException", Game.Output.ToString());
         UserPrefs.parkingLotLoadingValue = 0;
         Engine.Step();
         Assert.Equal(0.4f, slider.sliderValue);

@@ -95,6 +95,7 @@ public class DrivingTests
         float x = Game.Truck.transform.position.x;
         Assert.True(x < 0);
         Game.Object("Player").SendMessage("leftSteer", false);
+        Game.Steps(1);
         Game.Object("Player").SendMessage("RightSteer", true);
         Game.Steps(10);
         Assert.True(Game.Truck.transform.position.x > x);
