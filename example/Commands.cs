@@ -84,7 +84,7 @@ public static class Commands
     }
 
     /// <summary>Delivers a contact as the engine would: a trigger gets the other collider, a collision its details.</summary>
-    static void Contact(string message, GameObject target, GameObject other)
+    public static void Contact(string message, GameObject target, GameObject other)
     {
         Collider otherCollider = other.GetComponentInChildren<Collider>();
         object contact = otherCollider;

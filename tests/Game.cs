@@ -75,11 +75,4 @@ public static class Game
         }
         return f.GetValue(target);
     }
-
-    /// <summary>A contact as the engine reports it to the object touched.</summary>
-    public static Collision Contact(Component touched, Component other)
-    {
-        var point = new ContactPoint { thisCollider = touched.GetComponent<Collider>(), otherCollider = other.GetComponent<Collider>() };
-        return new Collision { collider = other.GetComponent<Collider>(), gameObject = other.gameObject, contacts = new[] { point } };
-    }
 }

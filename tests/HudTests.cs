@@ -51,7 +51,7 @@ public class HudTests
     {
         Game.Start();
         Engine.Run(3);
-        Game.Object("Player/Body").SendMessage("OnCollisionEnter", Game.Contact(Game.Find<Collider>("Player/Body"), Game.Cars[0]));
+        Commands.Contact("OnCollisionEnter", Game.Object("Player/Body"), Game.Cars[0].gameObject);
         Engine.Step();
         Assert.Equal(GameManager.GameState.CAMERAROTATION, Game.State);
         AudioSource effect = Game.Find<AudioSource>("SoundManager/EffectSound");

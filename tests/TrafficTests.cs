@@ -175,7 +175,7 @@ public class TrafficTests
             behind.transform.position = new Vector3(0, 0, rightWay ? z : z + 5);
             ahead.transform.position = new Vector3(0, 0, rightWay ? z + 5 : z);
             TrafficSpeed touched = toAhead ? ahead : behind;
-            touched.gameObject.SendMessage("OnCollisionEnter", Game.Contact(touched, toAhead ? behind : ahead));
+            Commands.Contact("OnCollisionEnter", touched.gameObject, (toAhead ? behind : ahead).gameObject);
             Assert.Equal(0, behind.speed);
             Assert.Equal(20, ahead.speed);
             Engine.Run(0.62f);
@@ -191,10 +191,10 @@ public class TrafficTests
         TrafficSpeed car = Game.Cars[0];
         Component body = Game.Find<Collider>("Player/Body");
         car.transform.position = new Vector3(6, 0, car.transform.position.z);
-        car.gameObject.SendMessage("OnCollisionStay", Game.Contact(car, body));
+        Commands.Contact("OnCollisionStay", car.gameObject, body.gameObject);
         Assert.Equal(20, car.speed);
         car.transform.position = new Vector3(1.5f, 0, car.transform.position.z);
-        car.gameObject.SendMessage("OnCollisionStay", Game.Contact(car, body));
+        Commands.Contact("OnCollisionStay", car.gameObject, body.gameObject);
         Assert.Equal(0, car.speed);
     }
 
