@@ -197,7 +197,7 @@ public class TrafficSpeed : MonoBehaviour
         StartCoroutine(ResetPosition());
     }
 
-    IEnumerator ResetCollisionState2()
+    IEnumerator FreezeAfterCrash()
     {
         yield return new WaitForSeconds(1);
         // Freezes the body one second after a game-ending crash, so the wreck stops drifting.
@@ -488,7 +488,7 @@ public class TrafficSpeed : MonoBehaviour
             if (!isResetCollisionInProcess)
             {
                 isResetCollisionInProcess = true;
-                StartCoroutine(ResetCollisionState2());
+                StartCoroutine(FreezeAfterCrash());
             }
             
             return;
@@ -742,10 +742,8 @@ public class TrafficSpeed : MonoBehaviour
         if (collision.collider.CompareTag("vehicle_body") && !isTrafficStayTrigger)
         {
             // Brakes only for a vehicle body lying within 1.7 units in x, meaning the same lane.
-            float i = collision.contacts[0].thisCollider.gameObject.transform.position.x;
-            float j = collision.contacts[0].otherCollider.gameObject.transform.position.x;
-            float t = i - j;
-            if (t < 1.7f && t > -1.7f)
+            float xGap = collision.contacts[0].thisCollider.gameObject.transform.position.x - collision.contacts[0].otherCollider.gameObject.transform.position.x;
+            if (xGap < 1.7f && xGap > -1.7f)
             {
                 Stop();
             }
@@ -756,17 +754,17 @@ public class TrafficSpeed : MonoBehaviour
     {
         if (collision.collider.tag == "TrafficVehicle")
         {
-            float Z = collision.collider.transform.position.z;
-            float tempZ = collision.contacts[0].thisCollider.transform.position.z;
+            float otherZ = collision.collider.transform.position.z;
+            float thisZ = collision.contacts[0].thisCollider.transform.position.z;
             // The car behind in its own travel direction is the one that stops; for left-way cars
             // that is the one with higher z.
             if (isRightWayVehicle)
             {
-                if (tempZ <= Z)
+                if (thisZ <= otherZ)
                 {
                     manageCollision();
                 }
-                else if (Z < tempZ)
+                else if (otherZ < thisZ)
                 {
                     TrafficSpeed lastTraffic = collision.collider.gameObject.GetComponent<TrafficSpeed>();
                     if (lastTraffic)
@@ -782,11 +780,11 @@ public class TrafficSpeed : MonoBehaviour
 
             else
             {
-                if (tempZ > Z)
+                if (thisZ > otherZ)
                 {
                     manageCollision();
                 }
-                else if (Z >= tempZ)
+                else if (otherZ >= thisZ)
                 {
                     TrafficSpeed lastTraffic = collision.collider.gameObject.GetComponent<TrafficSpeed>();
                     if (lastTraffic)
