@@ -249,8 +249,8 @@ public class HudMenuLocalize : MonoBehaviour
         }
 
         //update distance 
-        float distanceRemaining = Player.transform.position.z - GameConstants.GameVariable.STARTING_POSITION_Z;
-        float distanceDelta = distanceRemaining * 3 - GameConstants.GameVariable.DISTANCE;
+        float distanceCovered = Player.transform.position.z - GameConstants.GameVariable.STARTING_POSITION_Z;
+        float distanceDelta = distanceCovered * 3 - GameConstants.GameVariable.DISTANCE;
         GameConstants.GameVariable.SCORE += distanceDelta;
 
         // Shown once per run, and never when the stored high score is 20 or less.
@@ -261,7 +261,7 @@ public class HudMenuLocalize : MonoBehaviour
             StartCoroutine(resetHighScoreText());
         }
         // Stores three times the z offset from the start position.
-        GameConstants.GameVariable.DISTANCE = (distanceRemaining * 3);
+        GameConstants.GameVariable.DISTANCE = (distanceCovered * 3);
 
         try
         {
