@@ -522,8 +522,8 @@ public class CarMovementForTruck : MonoBehaviour {
     void setVehicleBrake()
     {
         // Level 4 turns the brake step 5 into 5.6 per fixed step.
-        int vehicleGetReadyUpgradeHandlingIndex = VehicleManager.vehicleArray[UserPrefs.currentVehicle-1].brakeCurrentUpgradeLevel;
-        switch(vehicleGetReadyUpgradeHandlingIndex)
+        int vehicleGetReadyUpgradeBrakeIndex = VehicleManager.vehicleArray[UserPrefs.currentVehicle-1].brakeCurrentUpgradeLevel;
+        switch(vehicleGetReadyUpgradeBrakeIndex)
         {
             case 1:
                 speedDecreamentOnBreak = speedDecreamentOnBreak; 
