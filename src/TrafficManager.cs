@@ -87,8 +87,7 @@ public class TrafficManager : MonoBehaviour {
         
         // Traffic[0] serves only as a movable spawn marker; spawnVehicleAt overwrites its
         // position.
-        GameObject atPos = Traffic[0];
-        addNewTrafficVehicle(atPos.transform);
+        addNewTrafficVehicle(Traffic[0].transform);
     }
         
 	void Update () 
@@ -173,8 +172,7 @@ public class TrafficManager : MonoBehaviour {
         if (GameConstants.GameVariable.DISTANCE > 5000 + slowDownCount * 300 && !IS_SLOW_DOWN_LITTLE)
         {
             
-            int a = Random.Range(0, 4);
-            if (a <= 1)
+            if (Random.Range(0, 4) <= 1)
             {
                 slowDownCount++;
                 StartCoroutine(ResetSlowDownCount());
