@@ -134,14 +134,14 @@ public class TrafficSpeed : MonoBehaviour
         }
         else if (TrafficManager.isOneWayTraffic)
         {
-            int startX = Random.Range(0, 4);
+            int laneIndex = Random.Range(0, 4);
             // Rerolls until the lane differs from the previous one-way spawn, so two cars in a row
             // never share a lane.
-            while (startX == TrafficManager.LAST_SPAWN_ID)
+            while (laneIndex == TrafficManager.LAST_SPAWN_ID)
             {
-                startX = Random.Range(0, 4);
+                laneIndex = Random.Range(0, 4);
             }
-            TrafficManager.LAST_SPAWN_ID = startX;
+            TrafficManager.LAST_SPAWN_ID = laneIndex;
             
             trafficPosition = new Vector3(lanesArr[TrafficManager.LAST_SPAWN_ID], transform.position.y, transform.position.z);
             TrafficManager.LAST_LANE++;
@@ -704,7 +704,7 @@ public class TrafficSpeed : MonoBehaviour
 	
     void repoolTrafficVehicle(int changeInPosition)
     {
-            int startX ;
+            int laneIndex ;
 			Vector3 currentPosition = transform.position;
             if(TrafficManager.isOneWayTraffic)
             {
@@ -712,25 +712,25 @@ public class TrafficSpeed : MonoBehaviour
                 // lastRandomGenratedLane starts at 10, so the first draw always passes.
                 while(true)
                 {
-                    startX = UnityEngine.Random.Range(0,4);
-                    if(startX != lastRandomGenratedLane)
+                    laneIndex = UnityEngine.Random.Range(0,4);
+                    if(laneIndex != lastRandomGenratedLane)
                     {
-                        lastRandomGenratedLane = startX;
+                        lastRandomGenratedLane = laneIndex;
                         break;
                     }
                 }
             }
             else if(isRightWayVehicle)
             { 
-              startX = UnityEngine.Random.Range(0,2);
+              laneIndex = UnityEngine.Random.Range(0,2);
             }
             else
             {
-                startX = UnityEngine.Random.Range(2,4);
+                laneIndex = UnityEngine.Random.Range(2,4);
             }
 
 			currentPosition.z += changeInPosition;
-			currentPosition.x = lanesArr[startX];
+			currentPosition.x = lanesArr[laneIndex];
 			transform.position = currentPosition;
             transform.gameObject.Recycle();
     }
