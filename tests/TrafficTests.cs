@@ -168,7 +168,7 @@ public class TrafficTests
         Engine.Run(3.2f);
         TrafficSpeed behind = Game.Cars[0], ahead = Game.Cars[1];
         // The engine tells both cars; either way the one behind in its direction stops.
-        foreach ((bool rightWay, bool toAhead) in new[] { (true, true), (true, false), (false, false) })
+        foreach ((bool rightWay, bool toAhead) in new[] { (true, true), (true, false), (false, true), (false, false) })
         {
             behind.isRightWayVehicle = ahead.isRightWayVehicle = rightWay;
             float z = Game.Truck.transform.position.z + 100;
